@@ -1,0 +1,66 @@
+using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Text.RegularExpressions;
+
+namespace ZplMasterApp
+{
+    public partial class CustomSizeWindow : Window
+    {
+        public double LarguraMm { get; private set; }
+        public double AlturaMm { get; private set; }
+
+        public CustomSizeWindow(string idioma)
+        {
+            InitializeComponent();
+            Tradutor.Aplicar(this, idioma);
+        }
+
+        public CustomSizeWindow(string idioma, double larguraAtual, double alturaAtual) : this(idioma)
+        {
+            // "0.#" shows at most one decimal, so 50.25 is shown as 50.3 and read back that way.
+            txtLargura.Text = larguraAtual.ToString("0.#");
+            txtAltura.Text = alturaAtual.ToString("0.#");
+        }
+
+        private void Numero_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            // Permite apenas números, pontos e vírgulas
+            e.Handled = !Regex.IsMatch(e.Text, @"^[0-9.,]$");
+        }
+
+        private void BtnOk_Click(object sender, RoutedEventArgs e)
+        {
+            // A comma is accepted as a decimal separator by turning it into a dot before parsing
+            // invariantly; text with more than one separator fails, and zero or negative values
+            // are rejected.
+            if (!double.TryParse(txtLargura.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out double larg) || larg <= 0)
+            {
+                MessageBox.Show("Informe uma largura válida.", "Atenção", MessageBoxButton.OK, MessageBoxImage.Warning);
+                txtLargura.Focus();
+                return;
+            }
+
+            if (!double.TryParse(txtAltura.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out double alt) || alt <= 0)
+            {
+                MessageBox.Show("Informe uma altura válida.", "Atenção", MessageBoxButton.OK, MessageBoxImage.Warning);
+                txtAltura.Focus();
+                return;
+            }
+
+            // Values are stored only once both fields are valid, so a cancelled or rejected dialog
+            // leaves them unchanged.
+            LarguraMm = larg;
+            AlturaMm = alt;
+            this.DialogResult = true;
+            this.Close();
+        }
+
+        private void BtnCancelar_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = false;
+            this.Close();
+        }
+    }
+}
