@@ -35,6 +35,7 @@ namespace ZplMasterApp
             _idioma = idioma;
             Tradutor.Aplicar(this, _idioma);
 
+            // If loading fails, the window reports the error and closes with a false result.
             try
             {
                 CarregarPdfOriginal();
@@ -52,6 +53,8 @@ namespace ZplMasterApp
             // Abre o documento e renderiza APENAS a primeira página para o Editor Visual
             using (var document = PdfDocument.Load(_pdfPath))
             {
+                // Only the first page is rendered, at 96 DPI so one bitmap pixel matches one WPF
+                // unit at zoom 1.
                 var pageImage = document.Render(0, 96, 96, false);
 
                 using (var stream = new MemoryStream())
@@ -62,6 +65,8 @@ namespace ZplMasterApp
                     var bmp = new System.Windows.Media.Imaging.BitmapImage();
                     bmp.BeginInit();
                     bmp.StreamSource = stream;
+                    // OnLoad reads the whole stream during EndInit, so the image stays valid after
+                    // the MemoryStream is disposed.
                     bmp.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
                     bmp.EndInit();
 
@@ -71,6 +76,8 @@ namespace ZplMasterApp
 
                     // Lê o tamanho real da página para calcular a escala
                     var pageSize = document.PageSizes[0];
+                    // Page size is in PDF points, so these factors turn bitmap pixels at 96 DPI
+                    // into page units, e.g. 612 pt over 816 px gives 0.75.
                     EscalaX = pageSize.Width / bmp.PixelWidth;
                     EscalaY = pageSize.Height / bmp.PixelHeight;
                 }
@@ -93,6 +100,8 @@ namespace ZplMasterApp
             }
 
             var hitTestResults = VisualTreeHelper.HitTest(canvasRecorte, _startPoint);
+            // The dashed preview is also a Rectangle, so it must be excluded or a new drag would
+            // try to move it.
             if (hitTestResults != null)
             {
                 if (hitTestResults.VisualHit is Rectangle hitRect && hitRect != rectPreview)
@@ -100,6 +109,8 @@ namespace ZplMasterApp
                     _selectedRect = hitRect;
                     double rectRight = Canvas.GetLeft(_selectedRect) + _selectedRect.Width;
                     double rectBottom = Canvas.GetTop(_selectedRect) + _selectedRect.Height;
+                    // The hit counts as a resize only within 25 pixels of the bottom-right corner;
+                    // rectRight and rectBottom are that corner.
 
                     if (Math.Abs(_startPoint.X - rectRight) < 25 && Math.Abs(_startPoint.Y - rectBottom) < 25)
                         _isResizing = true;
@@ -109,6 +120,7 @@ namespace ZplMasterApp
                 }
             }
 
+            // At most four selections; a fresh drag is ignored once four exist.
             if (btnCropMode.IsChecked == true && _rectVisuals.Count < 4)
             {
                 _selectedRect = null;
@@ -127,6 +139,8 @@ namespace ZplMasterApp
 
             if (_isPanning)
             {
+                // Offsets are measured against the scroll viewer, not the canvas, because the
+                // canvas itself moves while scrolling.
                 scrollEditor.ScrollToHorizontalOffset(scrollEditor.HorizontalOffset - (currentPoint.X - _lastMousePos.X));
                 scrollEditor.ScrollToVerticalOffset(scrollEditor.VerticalOffset - (currentPoint.Y - _lastMousePos.Y));
                 _lastMousePos = currentPoint;
@@ -135,6 +149,8 @@ namespace ZplMasterApp
 
             if (_isResizing && _selectedRect != null)
             {
+                // Width and height never drop below 15, the same threshold a new selection must
+                // exceed.
                 _selectedRect.Width = Math.Max(15, canvasPoint.X - Canvas.GetLeft(_selectedRect));
                 _selectedRect.Height = Math.Max(15, canvasPoint.Y - Canvas.GetTop(_selectedRect));
             }
@@ -144,6 +160,8 @@ namespace ZplMasterApp
                 double deltaY = canvasPoint.Y - _startPoint.Y;
                 Canvas.SetLeft(_selectedRect, Canvas.GetLeft(_selectedRect) + deltaX);
                 Canvas.SetTop(_selectedRect, Canvas.GetTop(_selectedRect) + deltaY);
+                // Moving the start point each step keeps the offset incremental, so the rectangle
+                // follows the cursor without drifting.
                 _startPoint = canvasPoint;
             }
             else if (e.LeftButton == MouseButtonState.Pressed && rectPreview.Visibility == Visibility.Visible)
@@ -164,12 +182,15 @@ namespace ZplMasterApp
 
             if (rectPreview.Visibility == Visibility.Visible)
             {
+                // Drags of 15 pixels or less in either direction are treated as clicks and
+                // discarded.
                 if (rectPreview.Width > 15 && rectPreview.Height > 15)
                 {
                     AdicionarRetanguloVisual(Canvas.GetLeft(rectPreview), Canvas.GetTop(rectPreview), rectPreview.Width, rectPreview.Height);
                 }
                 rectPreview.Visibility = Visibility.Collapsed;
             }
+            // Runs after every mouse release so moves and resizes also reach ListaRecortes.
             AtualizarListaFinal();
         }
 
@@ -191,6 +212,8 @@ namespace ZplMasterApp
         private void AplicarZoom(double delta)
         {
             double novoZoom = stZoom.ScaleX + delta;
+            // Zoom stays between 10% and 400%; a step that would leave that range is ignored
+            // rather than clamped.
             if (novoZoom >= 0.1 && novoZoom <= 4.0)
             {
                 stZoom.ScaleX = novoZoom;
@@ -219,6 +242,8 @@ namespace ZplMasterApp
 
         private void AtualizarListaFinal()
         {
+            // Canvas coordinates are in zoomed pixels; dividing by the zoom gives unzoomed bitmap
+            // pixels, e.g. left 300 at zoom 1.5 becomes 200.
             ListaRecortes.Clear();
             double zoom = stZoom.ScaleX;
             foreach (var r in _rectVisuals)
@@ -249,8 +274,25 @@ namespace ZplMasterApp
 
         private void BtnConfirmar_Click(object sender, RoutedEventArgs e)
         {
+            // Confirming with no selections does nothing and leaves the window open.
             if (_rectVisuals.Count == 0) return;
-            FormatoEscolhido = (cbTamanhoSaida.SelectedItem as ComboBoxItem)?.Tag.ToString();
+            string nomeTamanho;
+
+            // With no item chosen, the translated "custom size" text is used as the format name.
+            if (cbTamanhoSaida.SelectedIndex == -1)
+            {
+                nomeTamanho = Tradutor.ObterTexto("TamanhoPersonalizado", _idioma);
+            }
+            else
+            {
+                var selecionado = cbTamanhoSaida.SelectedItem as ComboBoxItem;
+                // The format comes from the item's Tag, not its displayed text, and is null when
+                // the Tag is missing.
+                nomeTamanho = selecionado?.Tag?.ToString()?.Trim();
+            }
+
+            FormatoEscolhido = nomeTamanho;
+            // Setting DialogResult on a modal window also closes it.
             this.DialogResult = true;
         }
 

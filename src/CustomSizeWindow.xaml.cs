@@ -18,12 +18,10 @@ namespace ZplMasterApp
             Tradutor.Aplicar(this, idioma); // Manda o tradutor traduzir os textos dessa janela
         }
 
-        public CustomSizeWindow(string idioma, double larguraAtual, double alturaAtual)
+        public CustomSizeWindow(string idioma, double larguraAtual, double alturaAtual) : this(idioma)
         {
-            InitializeComponent();
-            Tradutor.Aplicar(this, idioma);
-
             // Já preenche as caixinhas para o usuário só editar o que quiser
+            // "0.#" shows at most one decimal, so 50.25 is shown as 50.3 and read back that way.
             txtLargura.Text = larguraAtual.ToString("0.#"); 
             txtAltura.Text = alturaAtual.ToString("0.#");   
         }
@@ -31,12 +29,16 @@ namespace ZplMasterApp
         // Trava o teclado de digitar letras, só aceita SEMPRE os números (0-9) e vírgula/ponto
         private void Numero_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
+            // Permite apenas números, pontos e vírgulas
             e.Handled = !Regex.IsMatch(e.Text, "^[0-9.,]$");
         }
 
         private void BtnOk_Click(object sender, RoutedEventArgs e)
         {
             // Tenta converter o texto para número, trocando vírgula por ponto para não dar erro
+            // A comma is accepted as a decimal separator by turning it into a dot before parsing
+            // invariantly; text with more than one separator fails, and zero or negative values
+            // are rejected.
             if (!double.TryParse(txtLargura.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out double larg) || larg <= 0)
             {
                 MessageBox.Show("Informe uma largura válida.", "Atenção", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -51,6 +53,8 @@ namespace ZplMasterApp
                 return;
             }
 
+            // Values are stored only once both fields are valid, so a cancelled or rejected dialog
+            // leaves them unchanged.
             LarguraMm = larg;
             AlturaMm = alt;
             this.DialogResult = true; // Avisa o MainWindow que os dados foram preenchidos

@@ -1,6 +1,9 @@
 using Supabase.Postgrest.Attributes;
 using Supabase.Postgrest.Models;
 
+/// <summary>
+/// Maps rows of the "licencas" table; each property binds to the named column.
+/// </summary>
 [Table("licencas")]
 public class LicenseModel : BaseModel
 {
