@@ -64,7 +64,7 @@ namespace ZplMasterApp
             }
         }
 
-        private async System.Threading.Tasks.Task<bool> ValidarSilencioso(string email)
+        internal async System.Threading.Tasks.Task<bool> ValidarSilencioso(string email)
         {
             const string SB_URL = "https://YOUR_PROJECT_REF.supabase.co";
             const string SB_KEY = "YOUR_SUPABASE_ANON_KEY";
@@ -111,6 +111,8 @@ namespace ZplMasterApp
         private void AbrirAppPrincipal()
         {
             var main = new MainWindow();
+            MainWindow = main;
+            ShutdownMode = ShutdownMode.OnMainWindowClose;
             main.Show();
         }
     }
