@@ -113,7 +113,8 @@ namespace ZplMasterApp.Services
                             if (etqCompleta.Contains("^IDR:")) continue;
 
                             // Renderiza a etiqueta 4x6
-                            byte[] imgBytes = zplElementDrawer.Draw(label.ZplElements, 101.6, 152.4, 8);
+                            // na densidade do DPI escolhido, em pontos por mm, como o ProcessadorComTamanho
+                            byte[] imgBytes = zplElementDrawer.Draw(label.ZplElements, 101.6, 152.4, (int)Math.Round(dpi / 25.4));
 
                             // Se a imagem desenhada for válida (maior que 1kb)
                             if (imgBytes != null && imgBytes.Length > 1000)
