@@ -175,7 +175,13 @@ namespace ZplMasterApp.Services
                         }
                     }
 
-                    if (!paginaAdicionada) return null;
+                    // iText cannot close a document with no pages, so the empty one gets a blank
+                    // page before it is dropped.
+                    if (!paginaAdicionada)
+                    {
+                        pdfDoc.AddNewPage(new PageSize(1, 1));
+                        return null;
+                    }
 
                     // The document must be closed before ToArray so the PDF trailer is written to
                     // the stream.

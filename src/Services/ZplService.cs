@@ -40,7 +40,7 @@ namespace ZplMasterApp.Services
                             {
                                 // Each PDF is copied into memory because the entry stream only
                                 // lives while the archive is open.
-                                entry.Open().CopyTo(pdfStream);
+                                using (var entrada = entry.Open()) entrada.CopyTo(pdfStream);
                                 pdfsEncontrados.Add(pdfStream.ToArray());
                             }
                         }
@@ -141,7 +141,12 @@ namespace ZplMasterApp.Services
                 }
 
                 // Se nenhuma página foi colada no PDF final, significa que não tem um label válido
-                if (!paginaAdicionada) return null;
+                // (o iText não fecha documento sem páginas, então o vazio ganha uma página em branco antes de ser descartado)
+                if (!paginaAdicionada)
+                {
+                    pdfDoc.AddNewPage(new PageSize(1, 1));
+                    return null;
+                }
 
                 // Close flushes the document into pdfStream; reading the bytes before this would
                 // give a truncated PDF.

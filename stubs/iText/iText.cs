@@ -89,6 +89,7 @@ namespace iText.Kernel.Pdf
         internal PdfSharp.Pdf.PdfDocument Documento { get; }
         internal byte[]? Origem { get; }
         private readonly PdfWriter? _writer;
+        private bool _fechado;
 
         public PdfDocument(PdfWriter writer)
         {
@@ -116,9 +117,18 @@ namespace iText.Kernel.Pdf
         public PdfPage GetPage(int pageNum) => new PdfPage(this, Documento.Pages[pageNum - 1], pageNum);
 
         // Writes the whole PDF into the writer's stream, which stays open for ToArray.
-        public void Close() => Documento.Save(_writer!.Destino, false);
+        public void Close()
+        {
+            Documento.Save(_writer!.Destino, false);
+            _fechado = true;
+        }
 
-        public void Dispose() => Documento.Dispose();
+        // As in iText, disposing a document being written closes it first; with no pages that throws.
+        public void Dispose()
+        {
+            if (_writer != null && !_fechado) Close();
+            Documento.Dispose();
+        }
     }
 
     public class PdfPage

@@ -55,6 +55,11 @@ namespace ZplMasterApp.Tests
         {
             Assert.Null(new ProcessadorComTamanho().Processar(Texto("vazio.zpl", "  \n "), TamanhoEtiqueta.Etiqueta100x150, 203));
             Assert.Null(new ProcessadorComTamanho().Processar(Zip(("declaracao.pdf", Criar((595, 842)))), 80, 60, 203));
+
+            // Labels that draw no page leave the document empty, and it is dropped without an error.
+            string soIdr = Texto("idr.zpl", "^XA^IDR:LOGO.GRF^FS^FO50,50^A0N,50,50^FDApagar^FS^XZ");
+            Assert.Null(new ProcessadorComTamanho().Processar(soIdr, TamanhoEtiqueta.Etiqueta100x150, 203));
+            Assert.Null(new ZplService().ProcessarArquivo(soIdr, true, 203));
         }
 
         [Fact]
