@@ -43,8 +43,13 @@ namespace ZplMasterApp
             catch (Exception ex)
             {
                 MessageBox.Show("Erro ao carregar o PDF para recorte:\n\n" + ex.Message, "Erro", MessageBoxButton.OK, MessageBoxImage.Error);
-                this.DialogResult = false;
-                this.Close();
+                // DialogResult can only be set once the window is shown as a dialog, so it closes
+                // as soon as it has loaded.
+                Loaded += (s, e) =>
+                {
+                    this.DialogResult = false;
+                    this.Close();
+                };
             }
         }
 
@@ -55,7 +60,7 @@ namespace ZplMasterApp
             {
                 // Only the first page is rendered, at 96 DPI so one bitmap pixel matches one WPF
                 // unit at zoom 1.
-                var pageImage = document.Render(0, 96, 96, false);
+                using var pageImage = document.Render(0, 96, 96, false);
 
                 using (var stream = new MemoryStream())
                 {

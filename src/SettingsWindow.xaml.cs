@@ -152,6 +152,8 @@ namespace ZplMasterApp
             else
             {
                 _previousTamanhoIndex = cbTamanhoEtiquetaConfig.SelectedIndex;
+                // A fixed size chosen by the user replaces a custom one held in _config.
+                _config.TamanhoEtiqueta = item?.Content.ToString();
             }
         }
 
@@ -196,8 +198,8 @@ namespace ZplMasterApp
                 // 2. Salva o Tamanho da Etiqueta selecionado
                 string selectedEtiqueta = cbTamanhoEtiquetaConfig.Text;
                 // Once a custom size was confirmed in this session or loaded from the file, the
-                // stored "Personalizado" is kept even if the combo shows a fixed size, because the
-                // combo is always reverted away from the custom entry.
+                // stored "Personalizado" is kept while the combo shows the fixed size it was
+                // reverted to; picking a fixed size afterwards clears it (see SelectionChanged).
                 if (_config.TamanhoEtiqueta != "Personalizado")
                 {
                     _config.TamanhoEtiqueta = selectedEtiqueta.StartsWith("Personalizado") ? "Personalizado" : selectedEtiqueta;
