@@ -35,7 +35,7 @@ namespace ZplMasterApp.Services
             var (larguraMm, alturaMm) = ObterDimensoes(tamanho);
             // Dots per millimetre from dots per inch, e.g. 203 / 25.4 ≈ 7.99, which rounds to 8
             // when drawing.
-            double dpmm = (double)dpi / 25.4;
+            double dpmm = dpi / 25.4;
 
             return RenderizarParaPdf(zplCompleto, larguraMm, alturaMm, dpmm, dpi);
         }
@@ -48,7 +48,7 @@ namespace ZplMasterApp.Services
 
             // Custom sizes skip the enum mapping, but the scale is derived the same way as in the
             // other overload.
-            double dpmm = (double)dpi / 25.4;
+            double dpmm = dpi / 25.4;
 
             return RenderizarParaPdf(zplCompleto, larguraMm, alturaMm, dpmm, dpi);
         }
