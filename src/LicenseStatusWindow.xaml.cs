@@ -10,7 +10,7 @@ namespace ZplMasterApp
         public LicenseStatusWindow(string emailUsuario, bool isActive, string idioma)
         {
             InitializeComponent();
-            Tradutor.Aplicar(this, idioma); // ✅ Tradução Card Status
+            Tradutor.Aplicar(this, idioma);
 
             // Null or empty e-mail shows the same "---" placeholder as the XAML default.
             // Lowercasing uses the current culture.
