@@ -198,8 +198,9 @@ namespace ZplMasterApp
                 // 2. Salva o Tamanho da Etiqueta selecionado
                 string selectedEtiqueta = cbTamanhoEtiquetaConfig.Text;
                 // Once a custom size was confirmed in this session or loaded from the file, the
-                // stored "Personalizado" is kept while the combo shows the fixed size it was
-                // reverted to; picking a fixed size afterwards clears it (see SelectionChanged).
+                // stored "Personalizado" is kept even if the combo shows a fixed size, because the
+                // combo is always reverted away from the custom entry.
+                // Picking a fixed size afterwards clears it (see SelectionChanged).
                 if (_config.TamanhoEtiqueta != "Personalizado")
                 {
                     _config.TamanhoEtiqueta = selectedEtiqueta.StartsWith("Personalizado") ? "Personalizado" : selectedEtiqueta;
